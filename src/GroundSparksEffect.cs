@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GroundSparksEffect : MonoBehaviour {
+
+	private ParticleSystem p;
+	// Use this for initialization
+	void Start () {
+        p = GetComponent<ParticleSystem>();
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        // Layer 8 colliders tagged DirtTrack never start the sparks.
+        if (col.gameObject.layer == 8 && col.tag != "DirtTrack")
+        {
+            p.Play();
+        }
+    }
+}
