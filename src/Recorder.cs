@@ -110,7 +110,13 @@ public class Recorder : MonoBehaviour {
     }
 
     void GUIControlPosition() {
-		sliderIndex = GUI.HorizontalSlider(new Rect(0, 25, 100, 30), sliderIndex, 0, sliderMax);
+		float moved = GUI.HorizontalSlider(new Rect(0, 25, 100, 30), sliderIndex, 0, sliderMax);
+		if(moved != sliderIndex && len > 0) {
+			int i = Mathf.Clamp((int)moved, 0, len - 1);
+			ghostCar.transform.localPosition = recordHistory[i].pos;
+			ghostCar.transform.localRotation = recordHistory[i].rot;
+		}
+		sliderIndex = moved;
     }
   
     void GUIControlButtons() {

@@ -18,7 +18,7 @@ public class TimeMeter : MonoBehaviour {
 	{
 		   
 
-	  int fastestLapSecondsOverflow = Mathf.CeilToInt(fastestLap);
+	  int fastestLapSecondsOverflow = Mathf.FloorToInt(fastestLap);
 	  int fastestLapMinutes = fastestLapSecondsOverflow / 60;
 	  int fastestLapSeconds = fastestLapSecondsOverflow % 60;
 	  float fastestLapMilliseconds = Mathf.Abs(fastestLap - (fastestLapMinutes * 60) - fastestLapSeconds) * 100;

@@ -1,0 +1,5 @@
+public enum GameModes {
+	SinglePlayer,
+	SplitScreen,
+	Multiplayer
+}

@@ -1,0 +1,4 @@
+public enum ReturnState {
+	None,
+	ReturnedToMainMenu
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class WaypointContainer : MonoBehaviour {
+	public List<Transform> waypoints = new List<Transform>();
+}
