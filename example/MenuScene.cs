@@ -59,6 +59,10 @@ public static class MenuScene {
 		return car;
 	}
 
+	public static Color Paint(GameObject car, string property = "_Color") {
+		return car.GetComponentsInChildren<Renderer>()[0].materials[0].GetColor(property);
+	}
+
 	static UILabel Label(GameObject parent, string name) {
 		var label = new GameObject(name).AddComponent<UILabel>();
 		label.transform.parent = parent.transform;

@@ -59,10 +59,9 @@ public static class Program {
 			Console.WriteLine("   " + label.gameObject.name + ": " + label.text.Replace("\n", " | "));
 		foreach (var list in Engine.Live<UIPopupList>().Where(l => l.items.Count > 0))
 			Console.WriteLine("   " + list.gameObject.name + ": " + list.selection + " of " + string.Join(", ", list.items));
-		var paint = menu.PlayerCars.Select(car => car.GetComponentsInChildren<Renderer>()[0].materials[0].GetColor("_Color"));
 		var master = GameMaster.Instance;
 		Console.WriteLine("   Profile: " + master.PlayerName + " #" + master.uniqueID + " | Screen: " + Screen.width + "X" + Screen.height + (Screen.fullScreen ? " full screen" : "")
 			+ " | Quality: " + QualitySettings.names[QualitySettings.GetQualityLevel()] + " | Music: " + master.musicVol + " | Sound: " + AudioListener.volume
-			+ " | Car paint: " + string.Join(" / ", paint) + " | Level: " + Application.loadedLevelName);
+			+ " | Car paint: " + string.Join(" / ", menu.PlayerCars.Select(car => MenuScene.Paint(car))) + " | Level: " + Application.loadedLevelName + (Application.quitRequested ? " | Quit" : ""));
 	}
 }

@@ -37,9 +37,8 @@ public class ApiServer {
 				reader.ReadBlock(body, 0, length);
 				// A proxied request names the whole address.
 				string reply = target == "http://www.game-backend.example/api.php" ? SimpleCryptor.SimpleTripleDes(Answer(SimpleCryptor.SimpleTripleDesDecrypt(new string(body)))) : null;
-				var text = reply == null ? "HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\n" : "HTTP/1.1 200 OK\r\nContent-Length: " + reply.Length + "\r\n";
 				var writer = new StreamWriter(stream);
-				writer.Write(text + "Connection: close\r\n\r\n" + reply);
+				writer.Write("HTTP/1.1 " + (reply == null ? "404 Not Found" : "200 OK") + "\r\nContent-Length: " + (reply?.Length ?? 0) + "\r\nConnection: close\r\n\r\n" + reply);
 				writer.Flush();
 			}
 		}

@@ -70,7 +70,7 @@ public class MenuTests : SceneTest {
 		Assert.True(!Shown(menu.MainMenu) && Shown(menu.CarSelection, menu.ColorPicker));
 		Assert.Equal("Carage", menu.PlayerCarLabel.text);
 		Pick("Red");
-		Assert.Equal(Tile("Red").DiffuseColor, Paint(menu.PlayerCars[0]));
+		Assert.Equal(Tile("Red").DiffuseColor, MenuScene.Paint(menu.PlayerCars[0]));
 
 		Send("OnContinueCarSelection");
 		Assert.True(Shown(menu.TrackSelection));
@@ -96,7 +96,7 @@ public class MenuTests : SceneTest {
 		Engine.Frame(101);
 		Near(menu.CaruselTarget2.transform.forward, menu.Carusel.transform.forward);
 		Pick("Blue");
-		Assert.Equal(new[] { new Color(), Tile("Blue").DiffuseColor }, menu.PlayerCars.Select(car => Paint(car)));
+		Assert.Equal(new[] { new Color(), Tile("Blue").DiffuseColor }, menu.PlayerCars.Select(car => MenuScene.Paint(car)));
 
 		Send("OnBackCarSelection");
 		Assert.Equal("Carage Player 1", menu.PlayerCarLabel.text);
@@ -113,8 +113,8 @@ public class MenuTests : SceneTest {
 		Pick("Green");
 		var cars = new[] { "Race car 1", "Race car 2" }.Select(name => MenuScene.Car(name).AddComponent<ArcadeCarController>()).ToArray();
 		foreach (var car in cars) GameMaster.Instance.RegisterCarToPlayer(car.gameObject);
-		Assert.Equal(Tile("Red").DiffuseColor, Paint(cars[0].gameObject));
-		Assert.Equal(Tile("Green").RimColor, Paint(cars[1].gameObject, "_RimColor"));
+		Assert.Equal(Tile("Red").DiffuseColor, MenuScene.Paint(cars[0].gameObject));
+		Assert.Equal(Tile("Green").RimColor, MenuScene.Paint(cars[1].gameObject, "_RimColor"));
 		Assert.True(!cars[0].PlayerTwo && cars[1].PlayerTwo);
 	}
 

@@ -26,8 +26,4 @@ public class SceneTest {
 	protected static void Near(Vector3 expected, Vector3 actual) {
 		Assert.True((expected - actual).magnitude < 0.001f, actual.ToString());
 	}
-
-	protected static Color Paint(GameObject car, string property = "_Color") {
-		return car.GetComponentsInChildren<Renderer>()[0].materials[0].GetColor(property);
-	}
 }
