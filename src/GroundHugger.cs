@@ -41,7 +41,7 @@ public class GroundHugger : MonoBehaviour {
 				float springAmount = Mathf.Clamp01(Time.deltaTime * springStrength);
 				Vector3 fwd = transform.forward;
         		Vector3 flatFwd = fwd - (Vector3.Dot(fwd, hit.normal) * hit.normal);
-        		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(flatFwd, hit.normal),Time.deltaTime * springAmount);
+        		transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(flatFwd, hit.normal),springAmount);
 			}
 		}
 	}

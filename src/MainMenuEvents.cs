@@ -168,6 +168,7 @@ public class MainMenuEvents : MonoBehaviour
 			{
 				// Received response but.....
 				Debug.Log("Error sending username: " + www.error);
+				yield break;
 			}
 		}
 		master.PlayerName = name;

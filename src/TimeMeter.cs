@@ -21,7 +21,7 @@ public class TimeMeter : MonoBehaviour {
 	  int fastestLapSecondsOverflow = Mathf.FloorToInt(fastestLap);
 	  int fastestLapMinutes = fastestLapSecondsOverflow / 60;
 	  int fastestLapSeconds = fastestLapSecondsOverflow % 60;
-	  float fastestLapMilliseconds = Mathf.Abs(fastestLap - (fastestLapMinutes * 60) - fastestLapSeconds) * 100;
+	  float fastestLapMilliseconds = Mathf.FloorToInt(Mathf.Abs(fastestLap - (fastestLapMinutes * 60) - fastestLapSeconds) * 100);
 
 	  return string.Format("{0:00}:{1:00}:{2:00}", fastestLapMinutes, fastestLapSeconds, fastestLapMilliseconds);
 }

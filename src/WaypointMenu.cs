@@ -40,7 +40,7 @@ public class WaypointMenu : MonoBehaviour {
     
     public void SetRotationToCurve( Transform point, MegaShapeLine line, float alpha )
     {
-        point.LookAt( point.position + GetPathDirection( line, alpha ) );
+        point.LookAt( point.position + line.transform.TransformDirection( GetPathDirection( line, alpha ) ) );
     }
 
     void RebuildWaypoints()
