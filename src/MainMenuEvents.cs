@@ -232,7 +232,7 @@ public class MainMenuEvents : MonoBehaviour
 	
 	void SelectTrack1()
 	{
-			(Singleton<GameMaster>.Instance as GameMaster).SelectTrack1();
+			Singleton<GameMaster>.Instance.SelectTrack1();
 	}
 	
 	void SetSingleplayer()
@@ -264,12 +264,12 @@ public class MainMenuEvents : MonoBehaviour
 	
 	void OnContinueCarSelection()
 	{
-		if((Singleton<GameMaster>.Instance as GameMaster).CurrentGameMode == GameModes.SinglePlayer)
+		if(Singleton<GameMaster>.Instance.CurrentGameMode == GameModes.SinglePlayer)
 		{
 			NGUITools.SetActive(CarSelection.gameObject,false);
 			NGUITools.SetActive(TrackSelection.gameObject,true);
 			
-			LapCount.sliderValue = ((float)master.lapCount / 10.0F);
+			LapCount.sliderValue = master.lapCount / 10.0F;
 			LapCountLabel.text = master.lapCount.ToString();
 			
 			allowLapCountChange = true;
@@ -281,7 +281,7 @@ public class MainMenuEvents : MonoBehaviour
 				NGUITools.SetActive(CarSelection.gameObject,false);
 				NGUITools.SetActive(TrackSelection.gameObject,true);
 				
-				LapCount.sliderValue = ((float)master.lapCount / 10.0F);
+				LapCount.sliderValue = master.lapCount / 10.0F;
 				LapCountLabel.text = master.lapCount.ToString();
 				
 				allowLapCountChange = true;
@@ -298,7 +298,7 @@ public class MainMenuEvents : MonoBehaviour
 	
 	void OnBackCarSelection()
 	{
-		if((Singleton<GameMaster>.Instance as GameMaster).CurrentGameMode == GameModes.SinglePlayer)
+		if(Singleton<GameMaster>.Instance.CurrentGameMode == GameModes.SinglePlayer)
 		{
 			NGUITools.SetActive(MainMenu.gameObject,true);
 			NGUITools.SetActive(CarSelection.gameObject,false);
@@ -344,14 +344,14 @@ public class MainMenuEvents : MonoBehaviour
 		if(SetLap == 0)
 			SetLap = 0.1F;
 		
-		int lap = Mathf.CeilToInt((SetLap * 10.0F));
+		int lap = Mathf.CeilToInt(SetLap * 10.0F);
 		
 		
 		float SetPlayer = ServerPlayerCount.sliderValue;
 		if(SetPlayer <= 0.1F)
 			SetPlayer = 0.2F;
 		
-		int player = Mathf.CeilToInt((SetPlayer * 10.0F));
+		int player = Mathf.CeilToInt(SetPlayer * 10.0F);
 		
 		Singleton<GameMaster>.Instance.SetMultiplayerHost(ServerName.text,player,lap,ServerUsePassword.isChecked,ServerPassword.text,ServerLan.isChecked);
 	}
@@ -488,7 +488,7 @@ public class MainMenuEvents : MonoBehaviour
 			if(vol == 0)
 				vol = 0.1F;
 			
-			master.lapCount = Mathf.CeilToInt((vol * 10.0F));
+			master.lapCount = Mathf.CeilToInt(vol * 10.0F);
 			LapCountLabel.text = master.lapCount.ToString();
 			LapCountLabelOnline.text = master.lapCount.ToString();
 		}
