@@ -3,7 +3,6 @@ using UnityEngine;
 public class GroundHugger : MonoBehaviour {
 	private ArcadeCar car;
 	
-	private Quaternion fromRotation;
 	public Quaternion toRotation;
 	
 	public Vector3 targetNormal;
@@ -24,11 +23,9 @@ public class GroundHugger : MonoBehaviour {
 			RaycastHit hit;
 			
 			
-			var v = transform.TransformDirection(Vector3.down);
-			
 			var thePower = power;
 			
-			if (Physics.Raycast(transform.position,v, out hit, 400, 256))
+			if (Physics.Raycast(transform.position, transform.TransformDirection(Vector3.down), out hit, 400, 256))
 			{
 				if(hit.distance > 5)
 					thePower = power * 10;

@@ -422,9 +422,7 @@ public class MainMenuEvents : MonoBehaviour
 		{
 			ResolutionSettingsList.items.Add(reso.width + "X" + reso.height);
 		}
-		var h = Screen.height;
-		var w = Screen.width;
-		ResolutionSettingsList.selection = w + "X" + h;
+		ResolutionSettingsList.selection = Screen.width + "X" + Screen.height;
 
 		FullScreenSettings.isChecked = Screen.fullScreen;
 		

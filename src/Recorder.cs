@@ -98,7 +98,7 @@ public class Recorder : MonoBehaviour {
         GUILayout.BeginArea(new Rect(0, top, 100, 50));
 
         // Control Buttons
-        if (GUILayout.Button("Show recorder", new GUILayoutOption[] { }))
+        if (GUILayout.Button("Show recorder"))
                 showRecorder = !showRecorder;
 
 

@@ -15,8 +15,7 @@ public class ServerPicker : MonoBehaviour
 	
 	public void OnSelect(GameObject ob)
 	{
-		Vector3 p = this.gameObject.transform.position;
-		Selector.gameObject.transform.position = p;
+		Selector.transform.position = transform.position;
 		Selector.alpha = 0.5F;
 		
 		if(MenuManager != null && serverInfo != null)
