@@ -340,18 +340,18 @@ public class MainMenuEvents : MonoBehaviour
 	
 	void SetMultiplayerHost()
 	{
-		float SetLap = ServerLapCount.sliderValue;
-		if(SetLap == 0)
-			SetLap = 0.1F;
+		float lapSlider = ServerLapCount.sliderValue;
+		if(lapSlider == 0)
+			lapSlider = 0.1F;
 		
-		int lap = Mathf.CeilToInt(SetLap * 10.0F);
+		int lap = Mathf.CeilToInt(lapSlider * 10.0F);
 		
 		
-		float SetPlayer = ServerPlayerCount.sliderValue;
-		if(SetPlayer <= 0.1F)
-			SetPlayer = 0.2F;
+		float playerSlider = ServerPlayerCount.sliderValue;
+		if(playerSlider <= 0.1F)
+			playerSlider = 0.2F;
 		
-		int player = Mathf.CeilToInt(SetPlayer * 10.0F);
+		int player = Mathf.CeilToInt(playerSlider * 10.0F);
 		
 		Singleton<GameMaster>.Instance.SetMultiplayerHost(ServerName.text,player,lap,ServerUsePassword.isChecked,ServerPassword.text,ServerLan.isChecked);
 	}
@@ -479,14 +479,14 @@ public class MainMenuEvents : MonoBehaviour
 		master.SetSoundVol(vol);
 	}
 	
-	void OnLapSliderChange(float vol)
+	void OnLapSliderChange(float value)
 	{
 		if(allowLapCountChange)
 		{
-			if(vol == 0)
-				vol = 0.1F;
+			if(value == 0)
+				value = 0.1F;
 			
-			master.lapCount = Mathf.CeilToInt(vol * 10.0F);
+			master.lapCount = Mathf.CeilToInt(value * 10.0F);
 			LapCountLabel.text = master.lapCount.ToString();
 			LapCountLabelOnline.text = master.lapCount.ToString();
 		}

@@ -14,16 +14,16 @@ public class TimeMeter : MonoBehaviour {
 	}
 	
 	
-	string GetTimeString(float fastestLap)
+	string GetTimeString(float time)
 	{
 		   
 
-	  int fastestLapSecondsOverflow = Mathf.FloorToInt(fastestLap);
-	  int fastestLapMinutes = fastestLapSecondsOverflow / 60;
-	  int fastestLapSeconds = fastestLapSecondsOverflow % 60;
-	  float fastestLapMilliseconds = Mathf.FloorToInt(Mathf.Abs(fastestLap - (fastestLapMinutes * 60) - fastestLapSeconds) * 100);
+	  int totalSeconds = Mathf.FloorToInt(time);
+	  int minutes = totalSeconds / 60;
+	  int seconds = totalSeconds % 60;
+	  int hundredths = Mathf.FloorToInt(Mathf.Abs(time - (minutes * 60) - seconds) * 100);
 
-	  return string.Format("{0:00}:{1:00}:{2:00}", fastestLapMinutes, fastestLapSeconds, fastestLapMilliseconds);
+	  return string.Format("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 }
 	
 	// Update is called once per frame
