@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class GroundSparksEffect : MonoBehaviour {
 
-	private ParticleSystem p;
+	private ParticleSystem sparks;
 	// Use this for initialization
 	void Start () {
-        p = GetComponent<ParticleSystem>();
+        sparks = GetComponent<ParticleSystem>();
     }
 
     void OnTriggerEnter(Collider col)
@@ -13,7 +13,7 @@ public class GroundSparksEffect : MonoBehaviour {
         // Layer 8 colliders tagged DirtTrack never start the sparks.
         if (col.gameObject.layer == 8 && col.tag != "DirtTrack")
         {
-            p.Play();
+            sparks.Play();
         }
     }
 }

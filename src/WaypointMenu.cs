@@ -33,9 +33,9 @@ public class WaypointMenu : MonoBehaviour {
         // yield a direction.
         float before = Mathf.Clamp01( alpha - 0.05f );
         float after = Mathf.Clamp01( alpha + 0.05f );
-        Vector3 old = line.InterpCurve3D( 0, before );
-        Vector3 _new = line.InterpCurve3D( 0, after );
-        return _new - old;
+        Vector3 start = line.InterpCurve3D( 0, before );
+        Vector3 end = line.InterpCurve3D( 0, after );
+        return end - start;
     }
     
     public void SetRotationToCurve( Transform point, MegaShapeLine line, float alpha )
@@ -63,9 +63,9 @@ public class WaypointMenu : MonoBehaviour {
 
         // Numbering runs on across all lines, so waypoint names stay unique.
         int id = 1;
-        foreach (MegaShapeLine _line in Lines )
+        foreach (MegaShapeLine line in Lines )
         {
-            float length = _line.CalcLength();
+            float length = line.CalcLength();
             // Reduces to 1 / (Interval + 1): with Interval 5, alpha runs 0, 1/6 … 5/6, leaving the
             // curve's end without a waypoint.
             float increment = length / ( Interval + 1 ) / length;
@@ -73,17 +73,17 @@ public class WaypointMenu : MonoBehaviour {
             for (int i = 0; i < Interval; i++)
             {
                 alpha = i * increment;
-                Vector3 position = _line.InterpCurve3D(0, alpha);
+                Vector3 position = line.InterpCurve3D(0, alpha);
                 GameObject wp = (GameObject)Instantiate( WaypointPrefab );
                 int seg = 0;
-                Vector3 _pos = new Vector3(); 
+                Vector3 nearest = new Vector3(); 
                 float t = 0f;
-                _line.FindNearestPoint( position, 10, out seg, out _pos, out t );
+                line.FindNearestPoint( position, 10, out seg, out nearest, out t );
                 wp.transform.position = position;
-                SetRotationToCurve( wp.transform, _line, t );
+                SetRotationToCurve( wp.transform, line, t );
                 // Curve points are local to the line's object; this moves the waypoint into world
                 // space.
-                wp.transform.position = _line.gameObject.transform.TransformPoint( position );
+                wp.transform.position = line.gameObject.transform.TransformPoint( position );
                 // Lifted 2 units along the waypoint's own up axis.
                 position = wp.transform.position + wp.transform.up * 2f;
                 wp.transform.position = position;
